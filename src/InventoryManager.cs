@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InventoryManager : MonoBehaviour
+{
+    /// <summary>
+    /// Duplicates are kept, so the same ID can be added more than once.
+    /// </summary>
+    [SerializeField] List<int> items = new List<int>();
+
+    public void AddItem(int itemID)
+    {
+        items.Add(itemID);
+    }
+
+    public bool ContainsItem(int id)
+    {
+        if (items.Contains(id))
+        {
+            return true;
+        }
+        return false;
+    }
+}

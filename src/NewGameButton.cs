@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NewGameButton : MonoBehaviour
+{
+    public void NewGame()
+    {
+        SaveSystem.DeleteData();
+    }
+}

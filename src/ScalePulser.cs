@@ -1,0 +1,39 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ScalePulser : MonoBehaviour
+{
+    [SerializeField]
+    private Transform pulserTransform;
+    [SerializeField]
+    private float minScale = 1;
+    [SerializeField]
+    private float maxScale = 2;
+    [SerializeField]
+    private float pulseOutSpeed;
+    [SerializeField]
+    private float pulseBackSpeed;
+
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        StartCoroutine(Pulse());
+    }
+
+    IEnumerator Pulse()
+    {
+        while (pulserTransform.localScale.x < maxScale)
+        {
+            pulserTransform.localScale += new Vector3(pulseOutSpeed, pulseOutSpeed, pulseOutSpeed) * Time.deltaTime;
+            yield return new WaitForEndOfFrame();
+        }
+        while (pulserTransform.localScale.x > minScale)
+        {
+            pulserTransform.localScale -= new Vector3(pulseOutSpeed, pulseOutSpeed, pulseOutSpeed) * Time.deltaTime;
+            yield return new WaitForEndOfFrame();
+        }
+        StartCoroutine(Pulse());
+    }
+}
