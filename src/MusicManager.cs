@@ -17,7 +17,7 @@ public class MusicManager : MonoBehaviour
     }
 
     [SerializeField]
-    private AudioClip[] notes = new AudioClip[5];
+    private AudioClip[] notes = new AudioClip[6];
     private AudioSource audioSource;
 
     private Queue note_queue = new Queue();

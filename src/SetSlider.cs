@@ -5,7 +5,7 @@ public class SetSlider : MonoBehaviour
 {
     private void Awake()
     {
-        Debug.Log("setting slider to " + PlayerPrefs.GetFloat("Volume"));
-        GetComponent<Slider>().value = PlayerPrefs.GetFloat("Volume");
+        Debug.Log("setting slider to " + PlayerPrefs.GetFloat("volume"));
+        GetComponent<Slider>().value = PlayerPrefs.GetFloat("volume");
     }
 }

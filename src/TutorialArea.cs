@@ -7,7 +7,7 @@ public class TutorialArea : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        
+        slider = GetComponent<Slider>();
     }
 
     // Update is called once per frame

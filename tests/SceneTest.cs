@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test builds its scene with the stand-in's host calls (the example's builders among them),
+/// in a fresh engine with its own save folder.
+/// </summary>
+public abstract class SceneTest : IDisposable
+{
+    protected SceneTest()
+    {
+        Engine.Reset();
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString());
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(Application.persistentDataPath, true);
+    }
+
+    protected static InputAction.CallbackContext Down(object value = null) { return Example.Press(InputActionPhase.Started, value ?? true); }
+    protected static InputAction.CallbackContext Up(object value = null) { return Example.Press(InputActionPhase.Canceled, value ?? false); }
+    protected static GameObject Obj(string name, float x = 0, float y = 0, int layer = 0, string tag = "Untagged") { return Example.Obj(name, x, y, null, layer, tag); }
+    protected static T Add<T>(GameObject g, params object[] fields) where T : Component, new() { return Example.Add<T>(g, fields); }
+
+    /// <summary>A box collider, a trigger or solid, with a body of the given type or none.</summary>
+    protected static GameObject Box(string name, float x, float y, bool trigger, RigidbodyType2D? body = null, int layer = 0, string tag = "Untagged", float w = 1, float h = 1)
+    {
+        GameObject g = Obj(name, x, y, layer, tag);
+        if (body.HasValue) Add<Rigidbody2D>(g, "bodyType", body.Value);
+        Add<BoxCollider2D>(g, "isTrigger", trigger, "size", new Vector2(w, h));
+        return g;
+    }
+
+    protected static T Get<T>(Component c, string field)
+    {
+        for (Type t = c.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null) return (T)f.GetValue(c);
+        }
+        throw new ArgumentException(field);
+    }
+
+    protected static bool Printed(string text) { return Engine.Printed.Any(l => l.Contains(text)); }
+    protected static int Count(string text) { return Engine.Printed.Count(l => l.Contains(text)); }
+}
