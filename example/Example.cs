@@ -76,7 +76,7 @@ public static class Example
         return Add<SceneLoader>(Obj("Scene Loader", 0, 0), "transitionAnimation", animator);
     }
 
-    static void BuildMenu()
+    public static void BuildMenu()
     {
         SceneLoader loader = Loader();
         GameObject cont = Obj("Continue", 0, 0);

@@ -38,6 +38,24 @@ public abstract class SceneTest : IDisposable
         return g;
     }
 
+    /// <summary>Carrier 0 with its dialogue, which opens a door and starts a platform when it ends.</summary>
+    protected static DialogueManager CarrierScene(float x, params string[] sentences)
+    {
+        GameObject canvas = Obj("Text Canvas");
+        TMPro.TextMeshProUGUI text = Add<TMPro.TextMeshProUGUI>(canvas);
+        GameObject door = Obj("Door", x + 3, 0);
+        Add<SwingingDoor>(door, "hinge", door.transform, "openSpeed", 90f, "closeSpeed", -90f, "openAngle", 90f);
+        GameObject platform = Obj("Platform", x, 3);
+        Add<Alternator>(platform, "startingPos", new Vector3(x, 3, 0), "endingPos", new Vector3(x, 6, 0), "speed", 2f, "enabled", false);
+        GameObject carrier = Box("Carrier", x, 0, true);
+        Add<Animator>(carrier);
+        Add<AudioSource>(carrier);
+        GameObject body = Obj("Carrier Body");
+        body.SetActive(false);
+        Add<Carrier>(carrier, "body", body);
+        return Add<DialogueManager>(carrier, "DisplayText", text, "sentences", sentences, "TextCanvas", canvas, "post", "carrier0", "postObject", new[] { carrier, door, platform });
+    }
+
     protected static T Get<T>(Component c, string field)
     {
         for (Type t = c.GetType(); t != null; t = t.BaseType)
