@@ -12,7 +12,7 @@ public class GameStatus : MonoBehaviour
     /// <summary>
     /// One flag per carrier, indexed by Carrier.cInt; the level posts "carrier0" and "carrier1".
     /// </summary>
-    [SerializeField] public bool[] cInts = new bool[2];
+    public bool[] cInts = new bool[2];
     public int progress;
     public bool tutorialCompleted;
     public int jumps;
