@@ -45,10 +45,6 @@ public class DialogueTeller : MonoBehaviour
 
     private void TypeSentence()
     {
-        if (typing != null)
-        {
-            StopCoroutine(typing);
-        }
         DisplayText.text = "";
         typing = Type();
         StartCoroutine(typing);
@@ -73,6 +69,8 @@ public class DialogueTeller : MonoBehaviour
     /// </summary>
     public void Continue()
     {
+        // The sentence still typing stops, so only one sentence writes to the text.
+        StopCoroutine(typing);
         if (index < sentences.Length - 1)
         {
             index++;
@@ -81,10 +79,6 @@ public class DialogueTeller : MonoBehaviour
         }
         else
         {
-            if (typing != null)
-            {
-                StopCoroutine(typing);
-            }
             DisplayText.text = "";
             TextCanvas.SetActive(false);
             index = 0;
