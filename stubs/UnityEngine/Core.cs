@@ -14,7 +14,6 @@ namespace UnityEngine
         internal static double timeAsDouble { get { return now; } }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
-        public static int frameCount { get { return Engine.frame; } }
 
         internal static void Advance()
         {
@@ -31,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Space, Escape, Return, F12 }
+    public enum KeyCode { None, F12 }
 
     public static class Input
     {

@@ -58,7 +58,7 @@ namespace UnityEngine
     /// <summary>An axis-aligned box of size, moved by offset and scaled by the object's lossyScale.</summary>
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
         public override Bounds bounds
         {
             get
@@ -74,15 +74,12 @@ namespace UnityEngine
         internal Collision2D(Collider2D self, Collider2D other)
         {
             collider = other;
-            otherCollider = self;
             Vector2 mine = self.attachedRigidbody ? self.attachedRigidbody.velocity : Vector2.zero;
             Vector2 theirs = other.attachedRigidbody ? other.attachedRigidbody.velocity : Vector2.zero;
             relativeVelocity = theirs - mine;
         }
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
         public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
         public Vector2 relativeVelocity { get; }
         public override string ToString() { return gameObject.name + " (Collision2D)"; }
