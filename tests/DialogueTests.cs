@@ -12,12 +12,6 @@ public class DialogueTests : SceneTest
         return Add<TextMeshProUGUI>(canvas);
     }
 
-    static void MoveTo(Launcher player, float x)
-    {
-        player.transform.position = new Vector3(x, 0, 0);
-        Engine.Run(0.05f);
-    }
-
     [Fact]
     public void DialogueManagerTypesEachSentenceOnJumpThenPostsOnce()
     {
@@ -222,9 +216,7 @@ public class DialogueTests : SceneTest
     public void StoryTypesEachSentenceOverItsFrameThenLoadsTheMenu()
     {
         Sprite key = new Sprite("key"), pad = new Sprite("pad");
-        GameObject hint = Obj("Hint");
-        Image hintImage = Add<Image>(hint);
-        Add<Hint>(hint, "hintImages", new[] { key, pad });
+        Image hintImage = HintImage(key, pad);
         var (story, frame, text, frames) = Story();
         Engine.Frame();
         Assert.Equal(key, hintImage.sprite);

@@ -12,12 +12,6 @@ public class LevelTests : SceneTest
         Engine.Frame();
     }
 
-    static void MoveTo(float x, float y = 0)
-    {
-        player.transform.position = new Vector3(x, y, 0);
-        Engine.Frame();
-    }
-
     static AnimationCurve Linear() { return new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)); }
 
     [Fact]
@@ -44,7 +38,7 @@ public class LevelTests : SceneTest
         Add<TransportCaller>(Box("Other", 6, 0, true), "transporter", t, "callPosition", -1);
         Engine.Frame();
         Assert.Equal(new Vector3(20, 0, 0), platform.transform.position);
-        MoveTo(3);
+        MoveTo(player, 3);
         Engine.Run(0.4f);
         Assert.Equal(new Vector3(20, 0, 0), platform.transform.position);
         Engine.Run(0.8f);
@@ -52,7 +46,7 @@ public class LevelTests : SceneTest
         t.CallTransport(1);
         Engine.Run(1);
         Assert.Equal(1, Count("Starting transport"));
-        MoveTo(6);
+        MoveTo(player, 6);
         Engine.Run(1.5f);
         Assert.True(new Vector3(20, 0, 0) == platform.transform.position);
     }
@@ -66,7 +60,7 @@ public class LevelTests : SceneTest
         SpriteRenderer sr = Add<SpriteRenderer>(g);
         BreakingBlock block = Add<BreakingBlock>(g, "phases", phases, "breakSpeed", 0.5f, "respawnTime", 1f);
         Engine.Frame();
-        MoveTo(3);
+        MoveTo(player, 3);
         Engine.Run(1.6f);
         Assert.Equal(phases[3], sr.sprite);
         Engine.Run(0.5f);
@@ -169,13 +163,13 @@ public class LevelTests : SceneTest
         Engine.Run(0.1f);
         foreach (float expected in new[] { 20f, 20f, 0f })
         {
-            MoveTo(3);
+            MoveTo(player, 3);
             Assert.Equal(expected, player.transform.position.y);
             Engine.Frame();
         }
         Assert.Equal(3, Camera.main.transform.position.y - player.transform.position.y, 3);
-        MoveTo(6);
-        MoveTo(3);
+        MoveTo(player, 6);
+        MoveTo(player, 3);
         Assert.Equal(20, player.transform.position.y);
     }
 
@@ -186,13 +180,13 @@ public class LevelTests : SceneTest
         GameObject crate = Box("Crate", -30, 0, false, RigidbodyType2D.Dynamic);
         Add<Updraft>(Box("Updraft", -30, 0, true, null, 0, "Untagged", 4, 4), "windForce", 600f);
         Add<WindArea>(Box("Wind", 30, 0, true, null, 0, "Untagged", 4, 4), "windForce", 600f);
-        MoveTo(-30);
+        MoveTo(player, -30);
         Engine.Frame();
         Rigidbody2D rb = player.GetComponent<Rigidbody2D>();
         Assert.True(rb.velocity.y > 0 && rb.velocity.x == 0);
         Assert.Equal(Vector2.zero, crate.GetComponent<Rigidbody2D>().velocity);
         rb.velocity = Vector2.zero;
-        MoveTo(30);
+        MoveTo(player, 30);
         Engine.Frame();
         Assert.True(rb.velocity.x > 0 && rb.velocity.y == 0);
 
@@ -228,7 +222,7 @@ public class LevelTests : SceneTest
         GameObject bell = Box("Physical Bell", 5, 0, false);
         Add<BoxCollider2D>(bell, "isTrigger", true, "size", new Vector2(5, 5));
         Add<PhysicalBell>(bell, "springJoint", Add<SpringJoint2D>(bell), "audioSource", Add<AudioSource>(bell, "clip", new AudioClip("dong", 1)));
-        foreach (float x in new[] { 5f, 3.2f, 5f, 0f, 5f }) MoveTo(x);
+        foreach (float x in new[] { 5f, 3.2f, 5f, 0f, 5f }) MoveTo(player, x);
         Assert.Equal(2, Count("dong"));
     }
 
@@ -243,8 +237,8 @@ public class LevelTests : SceneTest
         for (int i = 0; i < notes.Length; i++) notes[i] = new AudioClip("note " + i, 1);
         Add<NoteTrigger>(Box("G", 3, 0, true), "note", "G");
         Add<NoteTrigger>(Box("C#", 6, 0, true), "note", "C#");
-        MoveTo(3);
-        MoveTo(6);
+        MoveTo(player, 3);
+        MoveTo(player, 6);
         Assert.True(Printed("Music plays note 5"));
         Assert.True(Printed("Music plays note 2"));
     }
@@ -263,16 +257,16 @@ public class LevelTests : SceneTest
         Add<IncreaseVolumeWithHeight>(wind.gameObject, "audioSource", wind, "maxHeight", 10f);
         GameObject eyes = Obj("Eyes");
         Add<TrackPlayer>(Obj("Face"), "eyes", eyes, "eyeRadius", 0.5f);
-        MoveTo(2.5f);
+        MoveTo(player, 2.5f);
         Assert.Equal(0.5f, source.volume, 3);
         Assert.Equal(0, wind.volume);
-        MoveTo(-2.5f);
+        MoveTo(player, -2.5f);
         Assert.Equal(0.5f, sr.color.a, 3);
-        MoveTo(-3.5f);
+        MoveTo(player, -3.5f);
         Assert.Equal(0.75f, sr.color.a, 3);
-        MoveTo(0, 5);
+        MoveTo(player, 0, 5);
         Assert.Equal(0.5f, wind.volume, 3);
-        MoveTo(5, 0);
+        MoveTo(player, 5, 0);
         Engine.Run(1);
         Assert.InRange(eyes.transform.position.x, 0.2f, 0.26f);
     }
@@ -320,9 +314,9 @@ public class LevelTests : SceneTest
         Add<Animator>(shermy);
         Sherman sherman = Add<Sherman>(shermy);
         Engine.Frame();
-        MoveTo(3);
+        MoveTo(player, 3);
         Assert.True(Printed("Popper cross-fades to Pop In"));
-        MoveTo(6);
+        MoveTo(player, 6);
         Assert.True(Printed("Popper cross-fades to Pop Out"));
         Assert.True(Printed("Brush plays Sway"));
         sherman.Scurry();
@@ -356,11 +350,11 @@ public class LevelTests : SceneTest
         Level();
         Add<ProgressTrigger>(Box("Progress", 3, 0, true), "progress", 3);
         GameStatus status = Object.FindObjectOfType<GameStatus>();
-        MoveTo(3);
+        MoveTo(player, 3);
         Assert.Equal(3, status.progress);
         status.SetProgress(7);
-        MoveTo(0);
-        MoveTo(3);
+        MoveTo(player, 0);
+        MoveTo(player, 3);
         Assert.Equal(7, status.progress);
 
         Carrier carrier = CarrierScene(-5, "Hi.").GetComponent<Carrier>();

@@ -186,9 +186,7 @@ public class PlayerTests : SceneTest
     {
         Launcher player = Example.BuildLevel();
         Sprite key = new Sprite("key"), pad = new Sprite("pad");
-        GameObject g = Obj("Hint");
-        Image image = Add<Image>(g);
-        Add<Hint>(g, "hintImages", new[] { key, pad });
+        Image image = HintImage(key, pad);
         Engine.Frame();
         Assert.Equal(key, image.sprite);
         player.GetComponent<PlayerInput>().currentControlScheme = "Gamepad";

@@ -29,6 +29,22 @@ public abstract class SceneTest : IDisposable
     protected static GameObject Obj(string name, float x = 0, float y = 0, int layer = 0, string tag = "Untagged") { return Example.Obj(name, x, y, null, layer, tag); }
     protected static T Add<T>(GameObject g, params object[] fields) where T : Component, new() { return Example.Add<T>(g, fields); }
 
+    /// <summary>Puts the player there and runs a frame, so its contacts are seen.</summary>
+    protected static void MoveTo(Launcher player, float x, float y = 0)
+    {
+        player.transform.position = new Vector3(x, y, 0);
+        Engine.Frame();
+    }
+
+    /// <summary>A control hint with its keyboard and gamepad images.</summary>
+    protected static UnityEngine.UI.Image HintImage(Sprite keyboard, Sprite gamepad)
+    {
+        GameObject g = Obj("Hint");
+        var image = Add<UnityEngine.UI.Image>(g);
+        Add<Hint>(g, "hintImages", new[] { keyboard, gamepad });
+        return image;
+    }
+
     /// <summary>A box collider, a trigger or solid, with a body of the given type or none.</summary>
     protected static GameObject Box(string name, float x, float y, bool trigger, RigidbodyType2D? body = null, int layer = 0, string tag = "Untagged", float w = 1, float h = 1)
     {
