@@ -18,6 +18,7 @@ public class DialogueManager : MonoBehaviour
     public string[] sentences;
     private int index;
     private float tempTypeSpeed;
+    private IEnumerator typing;
     public GameObject TextCanvas;
 
     private AudioSource audioSource;
@@ -45,7 +46,9 @@ public class DialogueManager : MonoBehaviour
         // Registers this object with the player, presumably so player input can advance this
         // dialogue.
         player.SetDialogue(gameObject, "manager");
-        StartCoroutine(Type());
+        tempTypeSpeed = typeSpeed;
+        typing = Type();
+        StartCoroutine(typing);
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -69,9 +72,6 @@ public class DialogueManager : MonoBehaviour
     private IEnumerator Type()
     {
         TextCanvas.SetActive(true);
-        // Each sentence resets the speed, undoing the faster speed Continue set for the one
-        // before.
-        tempTypeSpeed = typeSpeed;
         foreach(char c in sentences[index].ToCharArray())
         {
             if(!char.IsWhiteSpace(c))
@@ -90,13 +90,14 @@ public class DialogueManager : MonoBehaviour
 
     public void NextSentence()
     {
-        // A call while text is still typing starts the next sentence alongside the unfinished
-        // coroutine, and both write to the text.
+        // The sentence still typing stops, so only one sentence writes to the text.
+        StopCoroutine(typing);
         if(index < sentences.Length - 1)
         {
             index++;
             DisplayText.text = "";
-            StartCoroutine(Type());
+            typing = Type();
+            StartCoroutine(typing);
         }
         else
         {

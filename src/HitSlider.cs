@@ -111,6 +111,8 @@ public class HitSlider : MonoBehaviour
 
     public void Jump()
     {
+        // Ends the sweep, so the meter stays at zero until the next aim.
+        StopAllCoroutines();
         startingLaunch = false;
         aiming = false;
         // Resets the meter to zero for the next launch.

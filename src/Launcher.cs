@@ -559,6 +559,7 @@ public class Launcher : MonoBehaviour
     public void SetPlayerPos(float[] pos, float rot){
         transform.position = new Vector3(pos[0],pos[1],pos[2]);
         transform.eulerAngles = new Vector3(0,0,rot);
+        startHeight = pos[1];
     }
 
     void Latch() //action, starts the latch test when both hands are grabbing
@@ -592,7 +593,7 @@ public class Launcher : MonoBehaviour
             hand.grabFixedJoint.enabled = true;
             hand1.grabFixedJoint.enabled = true;
 
-            Rigidbody2D wallRigid = transform.parent.GetComponent<Rigidbody2D>();
+            Rigidbody2D wallRigid = transform.parent ? transform.parent.GetComponent<Rigidbody2D>() : null;
 
             if(wallRigid){
                 if(wallRigid.bodyType == RigidbodyType2D.Static){

@@ -17,7 +17,7 @@ public class ParticleShredder : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         Debug.Log("Destroying " + collision);
-        Destroy(collision);
+        Destroy(collision.gameObject);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)

@@ -26,8 +26,9 @@ public class Transporter : MonoBehaviour
             positions[i] = transform.parent.TransformPoint(positions[i]);
         }
 
-        // The platform starts at positions[0].
+        // The platform starts at positions[0], which is also its first target.
         transform.position = positions[currentPos];
+        targetPos = currentPos;
     }
 
     public void CallTransport(int pos)

@@ -19,10 +19,10 @@ public class DialogueTests : SceneTest
         DialogueManager dm = CarrierScene(3, "Hello.", "Bye.");
         MoveTo(player, 3);
         Assert.False(player.controlable);
-        Engine.Run(0.3f);
-        Assert.Equal("Hello.", dm.DisplayText.text);
+        Engine.Run(0.05f);
+        // Jump while "Hello." is still typing: it stops, and "Bye." types alone at a fifth of the delay.
         player.OnJump(Down());
-        Engine.Run(0.3f);
+        Engine.Run(0.05f);
         Assert.Equal("Bye.", dm.DisplayText.text);
         player.OnJump(Down());
         Assert.True(player.controlable);

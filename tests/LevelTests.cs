@@ -38,12 +38,13 @@ public class LevelTests : SceneTest
         Add<TransportCaller>(Box("Other", 6, 0, true), "transporter", t, "callPosition", -1);
         Engine.Frame();
         Assert.Equal(new Vector3(20, 0, 0), platform.transform.position);
-        MoveTo(player, 3);
+        // The first call with -1 goes to the position it is not at.
+        MoveTo(player, 6);
         Engine.Run(0.4f);
         Assert.Equal(new Vector3(20, 0, 0), platform.transform.position);
         Engine.Run(0.8f);
         Assert.True(new Vector3(20, 5, 0) == platform.transform.position);
-        t.CallTransport(1);
+        MoveTo(player, 3);
         Engine.Run(1);
         Assert.Equal(1, Count("Starting transport"));
         MoveTo(player, 6);
@@ -116,6 +117,12 @@ public class LevelTests : SceneTest
         Assert.Equal(9999, rb.mass);
         GameObject weight = Box("Weight", 0, 0, false, RigidbodyType2D.Dynamic);
         Engine.Frame();
+        Assert.Equal(0.1f, rb.mass);
+        weight.transform.position = new Vector3(5, 0, 0);
+        Engine.Run(1.5f);
+        // Back on the key before the lock: it stays unlocked, and locks 2 s after it is left again.
+        weight.transform.position = Vector3.zero;
+        Engine.Run(1);
         Assert.Equal(0.1f, rb.mass);
         weight.transform.position = new Vector3(5, 0, 0);
         Engine.Run(1.5f);
@@ -201,9 +208,11 @@ public class LevelTests : SceneTest
     public void ShredderDestroysWhatHitsIt()
     {
         Add<ParticleShredder>(Box("Shredder", 0, 0, false));
+        Add<ParticleShredder>(Box("Trigger Shredder", 5, 0, true));
         GameObject particle = Box("Particle", 0, 0, false, RigidbodyType2D.Dynamic);
+        GameObject drop = Box("Drop", 5, 0, false, RigidbodyType2D.Dynamic);
         Engine.Frame();
-        Assert.False(particle);
+        Assert.False(particle || drop);
     }
 
     [Fact]

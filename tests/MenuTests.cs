@@ -139,6 +139,8 @@ public class MenuTests : SceneTest
         Input.PressButton("Fire1");
         Engine.Frame();
         Assert.False(hit.startingLaunch || hit.aiming);
+        Engine.Run(0.3f);
+        Assert.Equal(0, slider.value);
     }
 
     [Fact]

@@ -84,22 +84,28 @@ public class PlayerTests : SceneTest
         Grabber[] hands = Object.FindObjectsOfType<Grabber>();
         Engine.Run(0.5f);
         player.OnUngrab(Down());
-        Box("Wall", 0, 0.65f, false, RigidbodyType2D.Static, 10, "Untagged", 3);
-        Engine.Frame();
-        Assert.False(hands[0].grabbing);
+        // On the ground the block below is the wall's body; in a shaft high above it there is none.
+        foreach (float y in new[] { 0f, 20f })
+        {
+            player.transform.position = new Vector3(0, y, 0);
+            GameObject wall = Box("Wall", 0, y + 0.65f, false, RigidbodyType2D.Static, 10, "Untagged", 3);
+            Engine.Frame();
+            Assert.False(hands[0].grabbing);
 
-        player.OnGrab(Down());
-        Engine.Frame();
-        Assert.True(hands[0].grabbing && hands[1].grabbing);
-        Assert.True(hands[0].grabJoint.enabled);
-        Engine.Run(0.6f);
-        Assert.True(player.latching);
-        Assert.True(hands[0].grabFixedJoint.enabled && hands[1].grabFixedJoint.enabled);
-        Assert.False(hands[0].grabJoint.enabled || hands[1].grabJoint.enabled);
+            player.OnGrab(Down());
+            Engine.Frame();
+            Assert.True(hands[0].grabbing && hands[1].grabbing);
+            Assert.True(hands[0].grabJoint.enabled);
+            Engine.Run(0.6f);
+            Assert.True(player.latching);
+            Assert.True(hands[0].grabFixedJoint.enabled && hands[1].grabFixedJoint.enabled);
+            Assert.False(hands[0].grabJoint.enabled || hands[1].grabJoint.enabled);
 
-        player.OnUngrab(Down());
-        Assert.False(hands[0].grabbing || hands[1].grabbing || player.grabbing);
-        Assert.False(hands[0].grabFixedJoint.enabled || hands[1].grabFixedJoint.enabled);
+            player.OnUngrab(Down());
+            Assert.False(hands[0].grabbing || hands[1].grabbing || player.grabbing);
+            Assert.False(hands[0].grabFixedJoint.enabled || hands[1].grabFixedJoint.enabled);
+            Object.Destroy(wall);
+        }
     }
 
     [Fact]
@@ -272,7 +278,7 @@ public class PlayerTests : SceneTest
         GameStatus status = Object.FindObjectOfType<GameStatus>();
         status.SetProgress(4);
         status.cInted(0);
-        player.transform.position = new Vector3(2, 0, 0);
+        player.transform.position = new Vector3(2, -1, 0);
         Engine.Frame();
         player.OnJump(Down());
         player.OnJump(Up());
@@ -286,9 +292,15 @@ public class PlayerTests : SceneTest
         DialogueManager carrier = CarrierScene(-5, "Hi.");
         Engine.Run(0.1f);
         status = Object.FindObjectOfType<GameStatus>();
-        Assert.True(new Vector3(2, 0, 0) == player.transform.position);
+        Assert.True(new Vector3(2, -1, 0) == player.transform.position);
         Assert.Equal(4, status.progress);
-        Assert.Equal(1, status.jumps);
+        Assert.Equal((1, 0), (status.jumps, status.falls));
+        // A launch from where Continue put the player is no fall.
+        player.OnJump(Down());
+        Engine.Run(0.1f);
+        player.OnJump(Up());
+        Engine.Frame();
+        Assert.Equal((2, 0), (status.jumps, status.falls));
         Assert.False(carrier.gameObject.activeSelf);
         Assert.True(Object.FindObjectOfType<SwingingDoor>().open);
 
