@@ -193,11 +193,15 @@ public class PlayerTests : SceneTest
         Launcher player = Example.BuildLevel();
         Sprite key = new Sprite("key"), pad = new Sprite("pad");
         Image image = HintImage(key, pad);
+        Image hidden = HintImage(key, pad);
+        hidden.gameObject.SetActive(false);
         Engine.Frame();
         Assert.Equal(key, image.sprite);
         player.GetComponent<PlayerInput>().currentControlScheme = "Gamepad";
         Engine.Frame();
         Assert.Equal(pad, image.sprite);
+        hidden.gameObject.SetActive(true);
+        Assert.Equal(pad, hidden.sprite);
         player.GetComponent<PlayerInput>().currentControlScheme = "Keyboard";
         Engine.Frame();
         Assert.Equal(key, image.sprite);

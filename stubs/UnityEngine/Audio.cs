@@ -18,27 +18,21 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         float vol = 1;
-        double stopsAt = -1;
         public AudioClip clip;
         public float pitch = 1;
         public bool mute;
         public float volume { get { return vol; } set { vol = Mathf.Clamp01(value); } }
-        public bool isPlaying { get { return Time.timeAsDouble < stopsAt; } }
 
         void Sound(AudioClip c, float scale)
         {
             Engine.Print("[audio] " + name + " plays " + (c ? c.name : "nothing") + " at volume " + (vol * scale).ToString("0.##") + (mute ? " (muted)" : ""));
         }
 
-        public void Play()
-        {
-            Sound(clip, 1);
-            stopsAt = Time.timeAsDouble + (clip ? clip.length : 0);
-        }
+        public void Play() { Sound(clip, 1); }
 
         public void PlayOneShot(AudioClip c) { Sound(c, 1); }
         public void PlayOneShot(AudioClip c, float volumeScale) { Sound(c, volumeScale); }
-        public void Stop() { stopsAt = -1; }
+        public void Stop() { }
     }
 }
 

@@ -72,16 +72,18 @@ namespace UnityEngine
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
+        /// <summary>An object that becomes active in the hierarchy wakes and enables its behaviours and its active children's.</summary>
         public void SetActive(bool value)
         {
+            bool was = activeInHierarchy;
             active = value;
-            if (activeInHierarchy) AwakeAll();
+            if (!was && activeInHierarchy) ActivateAll();
         }
 
-        void AwakeAll()
+        void ActivateAll()
         {
-            foreach (var c in components.ToArray()) (c as MonoBehaviour)?.RunAwake();
-            foreach (var child in transform.children.ToArray()) if (child.gameObject.activeInHierarchy) child.gameObject.AwakeAll();
+            foreach (var c in components.ToArray()) (c as MonoBehaviour)?.Activate();
+            foreach (var child in transform.children.ToArray()) if (child.gameObject.activeInHierarchy) child.gameObject.ActivateAll();
         }
 
         void Attach(Component c)
@@ -95,7 +97,7 @@ namespace UnityEngine
             var c = new T();
             Attach(c);
             Engine.FillSerializedFields(c);
-            if (activeInHierarchy) (c as MonoBehaviour)?.RunAwake();
+            if (activeInHierarchy) (c as MonoBehaviour)?.Activate();
             return c;
         }
 
@@ -131,7 +133,19 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        bool isEnabled = true;
+
+        /// <summary>Turning true on an active object sends OnEnable, as in Unity.</summary>
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                bool was = isEnabled;
+                isEnabled = value;
+                if (!was && value && gameObject.activeInHierarchy && this is MonoBehaviour b) Engine.Send(b, "OnEnable");
+            }
+        }
     }
 
     public class Coroutine
@@ -147,11 +161,15 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        internal void RunAwake()
+        /// <summary>Its object became active: Awake the first time, then OnEnable if it is enabled.</summary>
+        internal void Activate()
         {
-            if (awoken) return;
-            awoken = true;
-            Engine.Send(this, "Awake");
+            if (!awoken)
+            {
+                awoken = true;
+                Engine.Send(this, "Awake");
+            }
+            if (enabled) Engine.Send(this, "OnEnable");
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
