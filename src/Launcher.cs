@@ -426,6 +426,16 @@ public class Launcher : MonoBehaviour
 
             head.transform.position = new Vector2(this.transform.position.x,this.transform.position.y) + magnitude * new Vector2(Mathf.Cos(dotProd * Mathf.Deg2Rad), Mathf.Sin(dotProd * Mathf.Deg2Rad));
 
+            //Tutorial arrows and areas show the charge and the aim
+            foreach(TutorialArrow arrow in FindObjectsOfType<TutorialArrow>())
+            {
+                arrow.SetSlider(total / totalTime, dotProd);
+            }
+            foreach(TutorialArea area in FindObjectsOfType<TutorialArea>())
+            {
+                area.SetSlider(total / totalTime, dotProd);
+            }
+
             yield return new WaitForEndOfFrame();
         }
 

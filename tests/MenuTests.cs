@@ -165,18 +165,21 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void TutorialArrowAndAreaSetTheSliderAndTurn()
+    public void TutorialArrowAndAreaShowTheChargeAndAimWhileJumpIsHeld()
     {
+        Launcher player = Example.BuildLevel();
         Slider arrowSlider = Add<Slider>(Obj("Arrow")), areaSlider = Add<Slider>(Obj("Area"));
-        TutorialArrow arrow = Add<TutorialArrow>(arrowSlider.gameObject);
-        TutorialArea area = Add<TutorialArea>(areaSlider.gameObject);
-        Engine.Frame();
-        arrow.SetSlider(0.5f, 30);
-        area.SetSlider(0.5f, 30);
+        Add<TutorialArrow>(arrowSlider.gameObject);
+        Add<TutorialArea>(areaSlider.gameObject);
+        Engine.Run(0.1f);
+        player.OnJump(Down());
+        Engine.Run(0.25f);
+        player.OnMovement(Down(new Vector2(1, 0)));
+        Engine.Run(0.25f);
         foreach (Slider slider in new[] { arrowSlider, areaSlider })
         {
-            Assert.Equal(0.5f, slider.value);
-            Assert.Equal(30, slider.transform.eulerAngles.z, 3);
+            Assert.InRange(slider.value, 0.45f, 0.55f);
+            Assert.InRange(slider.transform.eulerAngles.z, 220, 230);
         }
     }
 }
