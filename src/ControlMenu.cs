@@ -16,7 +16,7 @@ public class ControlMenu : MonoBehaviour
     void Update()
     {
         // Update runs only while the component is enabled, so this always sets timeScale to 0.
-        // Disabling the component leaves the game paused.
+        // Disabling the component resumes the game in OnDisable.
         if (enabled)
         {
             Time.timeScale = 0;
@@ -25,5 +25,10 @@ public class ControlMenu : MonoBehaviour
         {
             Time.timeScale = 1;
         }
+    }
+
+    void OnDisable()
+    {
+        Time.timeScale = 1;
     }
 }

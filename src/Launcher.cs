@@ -725,6 +725,8 @@ public class Launcher : MonoBehaviour
         hand1.rb.constraints = RigidbodyConstraints2D.None;
 
         Abort();
+        StopCoroutine(latchCoroutine);
+        tryingLatch = false;
 
         h.grabJoint.enabled = false;
         h.grabJoint.connectedBody = null;
@@ -840,7 +842,7 @@ public class Launcher : MonoBehaviour
             FullUngrab();
             audioSource.PlayOneShot(jumpClip, power);
 
-            if(currentBlock){
+            if(currentBlock && currentBlock.GetComponent<Rigidbody2D>()){
                 Rigidbody2D rigid = currentBlock.GetComponent<Rigidbody2D>();
                 if(rigid != null){
                     rb.velocity = rigid.velocity + power * powerMultiplier * new Vector2(Mathf.Cos(direction * Mathf.Deg2Rad), Mathf.Sin(direction * Mathf.Deg2Rad));

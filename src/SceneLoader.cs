@@ -57,7 +57,7 @@ public class SceneLoader : MonoBehaviour
         if(hasTransition)
             { t.PlayExitTransition(); }
 
-        yield return new WaitForSeconds(t.GetExitTransTime());
+        yield return new WaitForSeconds(t ? t.GetExitTransTime() : 0);
         SceneManager.LoadScene(levelName);
     }
 }

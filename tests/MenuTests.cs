@@ -34,6 +34,12 @@ public class MenuTests : SceneTest
         quit.Quit();
         Engine.Run(1.1f);
         Assert.True(Printed("[scene] loading Game Select"));
+
+        // With no transition in the scene the load comes at once.
+        Engine.Reset();
+        Add<SceneLoader>(Obj("Plain Loader")).LoadSelect();
+        Engine.Frame();
+        Assert.True(Printed("[scene] loading Game Select"));
     }
 
     [Fact]

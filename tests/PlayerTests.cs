@@ -8,11 +8,12 @@ using Xunit;
 
 public class PlayerTests : SceneTest
 {
-    static Vector2 Launch(Vector2 move, int inverse = 0)
+    static Vector2 Launch(Vector2 move, int inverse = 0, bool groundBody = true)
     {
         Engine.Reset();
         PlayerPrefs.SetInt("Inverse", inverse);
         Launcher player = Example.BuildLevel();
+        if (!groundBody) Object.Destroy(Object.FindObjectOfType<Rigidbody2D>());
         Engine.Run(0.1f);
         player.OnJump(Down());
         Engine.Run(0.25f);
@@ -35,6 +36,8 @@ public class PlayerTests : SceneTest
 
         Assert.InRange(Angle(Launch(new Vector2(1, 0), 1)), 130, 140);
         Assert.InRange(Angle(Launch(Vector2.zero)), 89.9f, 90.1f);
+        // A block with no body of its own launches the same way.
+        Assert.InRange(Angle(Launch(new Vector2(1, 0), 0, false)), 40, 50);
     }
 
     [Fact]
@@ -106,6 +109,17 @@ public class PlayerTests : SceneTest
             Assert.False(hands[0].grabFixedJoint.enabled || hands[1].grabFixedJoint.enabled);
             Object.Destroy(wall);
         }
+
+        // A hand torn away during the latch wait: one hand holds, so there is no latch.
+        player.transform.position = Vector3.zero;
+        Box("Wall", 0, 0.65f, false, RigidbodyType2D.Static, 10, "Untagged", 3);
+        Engine.Frame();
+        player.OnGrab(Down());
+        Engine.Frame();
+        hands[0].transform.position = new Vector3(-5, 0, 0);
+        Engine.Run(0.6f);
+        Assert.False(hands[0].grabbing);
+        Assert.False(player.latching);
     }
 
     [Fact]
@@ -174,6 +188,8 @@ public class PlayerTests : SceneTest
         Assert.Equal("1 Falls", Get<TextMeshProUGUI>(ui, "fallsText").text);
         Assert.Equal(0.7f, Object.FindObjectOfType<SetVolume>().GetComponent<Slider>().value);
         Assert.Equal(0.05f, Object.FindObjectOfType<TextSpeedSlider>().GetComponent<Slider>().value);
+        menu.GetComponent<ControlMenu>().enabled = false;
+        Assert.Equal(1, Time.timeScale);
 
         player.OnPause(Down());
         Engine.Frame();

@@ -78,12 +78,20 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             active = value;
             if (!was && activeInHierarchy) ActivateAll();
+            if (was && !activeInHierarchy) DeactivateAll();
         }
 
         void ActivateAll()
         {
             foreach (var c in components.ToArray()) (c as MonoBehaviour)?.Activate();
             foreach (var child in transform.children.ToArray()) if (child.gameObject.activeInHierarchy) child.gameObject.ActivateAll();
+        }
+
+        /// <summary>An object that stops being active in the hierarchy disables its enabled behaviours and its active children's.</summary>
+        void DeactivateAll()
+        {
+            foreach (var c in components.ToArray()) if (c is MonoBehaviour b && b.awoken && b.enabled) Engine.Send(b, "OnDisable");
+            foreach (var child in transform.children.ToArray()) if (child.gameObject.activeSelf) child.gameObject.DeactivateAll();
         }
 
         void Attach(Component c)
@@ -103,10 +111,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.Where(c => c && c is T).Cast<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.Where(c => c && c is T).Cast<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        /// <summary>As in Unity, objects that are not active in the hierarchy are passed over unless includeInactive.</summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
-            return GetComponents<T>().Concat(transform.children.SelectMany(t => t.gameObject.GetComponentsInChildren<T>())).ToArray();
+            if (!includeInactive && !activeInHierarchy) return new T[0];
+            return GetComponents<T>().Concat(transform.children.SelectMany(t => t.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
         }
         public T GetComponentInParent<T>()
         {
@@ -127,7 +137,7 @@ namespace UnityEngine
         public override string name { get { return gameObject != null ? gameObject.name : base.name; } set { if (gameObject != null) gameObject.name = value; else base.name = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
     }
 
@@ -135,7 +145,7 @@ namespace UnityEngine
     {
         bool isEnabled = true;
 
-        /// <summary>Turning true on an active object sends OnEnable, as in Unity.</summary>
+        /// <summary>Turning true on an active object sends OnEnable, and turning false OnDisable, as in Unity.</summary>
         public bool enabled
         {
             get { return isEnabled; }
@@ -144,6 +154,7 @@ namespace UnityEngine
                 bool was = isEnabled;
                 isEnabled = value;
                 if (!was && value && gameObject.activeInHierarchy && this is MonoBehaviour b) Engine.Send(b, "OnEnable");
+                if (was && !value && gameObject.activeInHierarchy && this is MonoBehaviour m) Engine.Send(m, "OnDisable");
             }
         }
     }
