@@ -60,10 +60,9 @@ public class Lamp : MonoBehaviour
             yield return new WaitForSeconds(Random.Range(10, 30));
 
             //Go through the animation curve using an evaluation top be set to pulseValue
-            while (timePassed < pulseCurve.length)
+            while (pulseCurve.length > 0 && timePassed < pulseCurve.keys[pulseCurve.length - 1].time)
             {
-                // Samples the curve by elapsed time; the loop bound is the curve's key count, not
-                // its duration.
+                // Samples the curve by elapsed time, up to the time of its last key.
                 pulseValue = pulseCurve.Evaluate(timePassed);
                 // While flickering, the flicker loop controls intensity, so the pulse only updates
                 // pulseValue.
@@ -88,16 +87,15 @@ public class Lamp : MonoBehaviour
             // inclusive.
             yield return new WaitForSeconds(Random.Range(flickerWaitMin, flickerWaitMax));
             //flicker between 1 and 10 times (Adjust this if it seems weird!
-            for (int i = 0; i < Random.Range(1, 10); i++)
+            rand = Random.Range(1, 11);
+            for (int i = 0; i < rand; i++)
             {
-                // The bound is re-rolled each iteration, so the flicker count is random and can
-                // end early.
                 flickering = true;
                 //Randomly select a light to flicker
-                Random.Range(0, lights.Length);
+                int light = Random.Range(0, lights.Length);
 
                 //Put the current light down for a flash
-                lights[0].intensity = Random.Range(0, pulseValue);
+                lights[light].intensity = Random.Range(0, pulseValue);
 
                 //Turn Lamp sprite
                 audioSource.mute = true;
@@ -108,7 +106,7 @@ public class Lamp : MonoBehaviour
                 // Each flicker is 0.05 s dimmed, restored to the current pulse value, then 0.05 s
                 // normal.
                 sr.sprite = lamps[0];
-                lights[0].intensity = pulseValue;
+                lights[light].intensity = pulseValue;
 
                 audioSource.mute = false;
                 yield return new WaitForSeconds(.05f);

@@ -866,9 +866,13 @@ public class Launcher : MonoBehaviour
 
     void BreakGrab(){
         float allowedDistance = 2;
-        if(grabbing && !startingLaunch && Vector2.Distance(transform.position, realHand.transform.position) > allowedDistance){
+        if(hand.grabbing && !startingLaunch && Vector2.Distance(transform.position, realHand.transform.position) > allowedDistance){
             Ungrab(hand);
             Debug.Log("hand is to far and will break. Distance = "+Vector2.Distance(transform.position, realHand.transform.position));
+        }
+        if(hand1.grabbing && !startingLaunch && Vector2.Distance(transform.position, realHand1.transform.position) > allowedDistance){
+            Ungrab(hand1);
+            Debug.Log("hand1 is to far and will break. Distance = "+Vector2.Distance(transform.position, realHand1.transform.position));
         }
     }
 

@@ -73,6 +73,7 @@ public class LightPowerer : MonoBehaviour
         else
         {
             sr.sprite = switches[0];
+            if (fadingAudio) { StopCoroutine(fadeAudioCoroutine); }
             fadeAudioCoroutine = FadeAudio();
             StartCoroutine(fadeAudioCoroutine);
             if (turningOnLights) { StopCoroutine(lightCoroutine); }

@@ -24,7 +24,7 @@ public static class SaveSystem
             Debug.Log("Loading 2/6");
             BinaryFormatter formatter = new BinaryFormatter();
             Debug.Log("Loading 3/6");
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
             if(!stream.CanRead)
             {
                 Debug.Log("No File Stream");

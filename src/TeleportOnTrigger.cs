@@ -24,7 +24,7 @@ public class TeleportOnTrigger : MonoBehaviour
             // the jump.
             float camDist = cam.transform.position.y - player.transform.position.y;
             player.transform.position = new Vector3(player.transform.position.x, teleportPos.y, player.transform.position.z);
-            cam.transform.position = teleportPos + new Vector3(0, camDist, cam.transform.position.z);
+            cam.transform.position = new Vector3(cam.transform.position.x, teleportPos.y + camDist, cam.transform.position.z);
             repeats++;
         }
     }

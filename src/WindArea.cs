@@ -14,7 +14,7 @@ public class WindArea : MonoBehaviour
     /// minWindForce must be below zero for the wind to alternate direction. With min -5 and max 5,
     /// rising turns y from 0 to 180, and falling turns it from -180 to 0.
     /// </summary>
-    [SerializeField] private float minWindForce = 5;
+    [SerializeField] private float minWindForce = -5;
     [SerializeField] private float windChangeSpeed = 10;
     [SerializeField] private float windStallTime = 5;
     [SerializeField] private bool alternator;
