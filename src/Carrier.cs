@@ -50,7 +50,8 @@ public class Carrier : MonoBehaviour
         {
             gameObject.SetActive(false);
             // GetComponentInChildren searches the object itself as well, so the DialogueManager
-            // can sit on this object or a child; true searches them although this object is now inactive.
+            // can sit on this object or a child; true searches them although this object is now
+            // inactive.
             gameObject.GetComponentInChildren<DialogueManager>(true).Post();
         }
         else

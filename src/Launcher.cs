@@ -842,11 +842,9 @@ public class Launcher : MonoBehaviour
             FullUngrab();
             audioSource.PlayOneShot(jumpClip, power);
 
-            if(currentBlock && currentBlock.GetComponent<Rigidbody2D>()){
-                Rigidbody2D rigid = currentBlock.GetComponent<Rigidbody2D>();
-                if(rigid != null){
-                    rb.velocity = rigid.velocity + power * powerMultiplier * new Vector2(Mathf.Cos(direction * Mathf.Deg2Rad), Mathf.Sin(direction * Mathf.Deg2Rad));
-                }
+            Rigidbody2D rigid = currentBlock ? currentBlock.GetComponent<Rigidbody2D>() : null;
+            if(rigid != null){
+                rb.velocity = rigid.velocity + power * powerMultiplier * new Vector2(Mathf.Cos(direction * Mathf.Deg2Rad), Mathf.Sin(direction * Mathf.Deg2Rad));
             }
             else{
                 rb.velocity = power * powerMultiplier * new Vector2(Mathf.Cos(direction * Mathf.Deg2Rad), Mathf.Sin(direction * Mathf.Deg2Rad));
