@@ -392,7 +392,7 @@ public class Launcher : MonoBehaviour
 
         for(int i = 0; i < 3; i++){dirTime[i] = 0;}
         float magnitude = 0;
-        float dotProd = 0;
+        float angle = 0;
 
         spriteRenderer.sprite = angryFace;
 
@@ -422,18 +422,18 @@ public class Launcher : MonoBehaviour
             magnitude = total / totalTime/5;
 
             Vector2 direction = new Vector2((-dirTime[1] + dirTime[2]) / total, dirTime[0] / total);
-            dotProd = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg -180;
+            angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg -180;
 
-            head.transform.position = new Vector2(this.transform.position.x,this.transform.position.y) + magnitude * new Vector2(Mathf.Cos(dotProd * Mathf.Deg2Rad), Mathf.Sin(dotProd * Mathf.Deg2Rad));
+            head.transform.position = new Vector2(this.transform.position.x,this.transform.position.y) + magnitude * new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad));
 
             //Tutorial arrows and areas show the charge and the aim
             foreach(TutorialArrow arrow in FindObjectsOfType<TutorialArrow>())
             {
-                arrow.SetSlider(total / totalTime, dotProd);
+                arrow.SetSlider(total / totalTime, angle);
             }
             foreach(TutorialArea area in FindObjectsOfType<TutorialArea>())
             {
-                area.SetSlider(total / totalTime, dotProd);
+                area.SetSlider(total / totalTime, angle);
             }
 
             yield return new WaitForEndOfFrame();
@@ -445,7 +445,7 @@ public class Launcher : MonoBehaviour
         }
 
         Vector2 dir = new Vector2((-dirTime[1] + dirTime[2]) / total, dirTime[0] / total);
-        dotProd = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+        angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
         hand.Jump();
         hand1.Jump();
@@ -455,7 +455,7 @@ public class Launcher : MonoBehaviour
             Gamepad.current.SetMotorSpeeds(magnitude,magnitude);
         }
 
-        Jump(magnitude, dotProd);
+        Jump(magnitude, angle);
 
         yield return new WaitForSeconds(0.1f);
 
@@ -695,9 +695,9 @@ public class Launcher : MonoBehaviour
         StopCoroutine(latchCoroutine);
         tryingLatch = false;
 
-        rb.constraints = rb.constraints = RigidbodyConstraints2D.None;
-        hand.rb.constraints = rb.constraints = RigidbodyConstraints2D.None;
-        hand1.rb.constraints = rb.constraints = RigidbodyConstraints2D.None;
+        rb.constraints = RigidbodyConstraints2D.None;
+        hand.rb.constraints = RigidbodyConstraints2D.None;
+        hand1.rb.constraints = RigidbodyConstraints2D.None;
 
         rb.bodyType = RigidbodyType2D.Dynamic;
         hand.rb.bodyType =RigidbodyType2D.Dynamic;
