@@ -43,8 +43,7 @@ public class DialogueManager : MonoBehaviour
         Debug.Log(gameObject.name + " is startinf dialogue");
         // The player loses control until Post restores it.
         player.LoseControl(true);
-        // Registers this object with the player, presumably so player input can advance this
-        // dialogue.
+        // Registers this object with the player, so the jump button advances this dialogue.
         player.SetDialogue(gameObject, "manager");
         tempTypeSpeed = typeSpeed;
         typing = Type();

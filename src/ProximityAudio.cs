@@ -10,11 +10,11 @@ public class ProximityAudio : MonoBehaviour
     private AnimationCurve audioCurve;
     private Launcher launcher;
     private Collider2D collider;
-    private AudioSource[] audioSource;
+    private AudioSource[] audioSources;
     // Start is called before the first frame update
     void Start()
     {
-        audioSource = GetComponents<AudioSource>();
+        audioSources = GetComponents<AudioSource>();
         launcher = FindObjectOfType<Launcher>();
         collider = GetComponent<Collider2D>();
     }
@@ -25,7 +25,7 @@ public class ProximityAudio : MonoBehaviour
     {
         var d = Vector2.Distance(launcher.transform.position, collider.ClosestPoint(launcher.transform.position));
 
-        foreach(AudioSource aS in audioSource)
+        foreach(AudioSource aS in audioSources)
         {
             aS.volume = audioCurve.Evaluate((-d + distance) / distance) * maxVolume;
         }

@@ -26,8 +26,8 @@ public class RotateOnCollision : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        var index = collision.gameObject.layer;
-        if (index == 9 || index == 8) //bullets and players
+        var layer = collision.gameObject.layer;
+        if (layer == 9 || layer == 8) //bullets and players
         {
             if (!rotating)
             {

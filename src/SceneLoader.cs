@@ -53,11 +53,11 @@ public class SceneLoader : MonoBehaviour
 
     IEnumerator LoadLevel(string levelName)
     {
-        var t = FindObjectOfType<Transition>();
+        var transition = FindObjectOfType<Transition>();
         if(hasTransition)
-            { t.PlayExitTransition(); }
+            { transition.PlayExitTransition(); }
 
-        yield return new WaitForSeconds(t ? t.GetExitTransTime() : 0);
+        yield return new WaitForSeconds(transition ? transition.GetExitTransTime() : 0);
         SceneManager.LoadScene(levelName);
     }
 }

@@ -19,12 +19,12 @@ public class TextSpeedSlider : MonoBehaviour
 
     public void SetDialogueSpeed()
     {
-        float gameSpeed = speedSlider.value;
-        PlayerPrefs.SetFloat("textSpeed", gameSpeed);
+        float textSpeed = speedSlider.value;
+        PlayerPrefs.SetFloat("textSpeed", textSpeed);
         // GameStatus is looked up again on every change instead of relying on the one found in
         // Start.
         gameStatus = FindObjectOfType<GameStatus>();
-        gameStatus.SetTextSpeed(gameSpeed);
+        gameStatus.SetTextSpeed(textSpeed);
     }
 
     public void SetSlider()
