@@ -59,9 +59,7 @@ public class DemoTerminator : MonoBehaviour
         // seconds.
         while (spriteRenderer.color.r < 1)
         {
-            // The blue and green values are swapped in the arguments, but all three channels rise
-            // together, so the result is the same.
-            spriteRenderer.color = new Color(spriteRenderer.color.r + (fadeInSpeed * Time.deltaTime), spriteRenderer.color.b + (fadeInSpeed * Time.deltaTime), spriteRenderer.color.g + (fadeInSpeed * Time.deltaTime));
+            spriteRenderer.color = new Color(spriteRenderer.color.r + (fadeInSpeed * Time.deltaTime), spriteRenderer.color.g + (fadeInSpeed * Time.deltaTime), spriteRenderer.color.b + (fadeInSpeed * Time.deltaTime));
             yield return new WaitForEndOfFrame();
         }
 
@@ -69,8 +67,8 @@ public class DemoTerminator : MonoBehaviour
         // Both sprites rise at the same rate, so the loop ends when either one reaches 1.
         while(goodSprite.color.r < 1 && badSprite.color.r < 1)
         {
-            goodSprite.color = new Color(goodSprite.color.r + (fadeInSpeed * Time.deltaTime), goodSprite.color.b + (fadeInSpeed * Time.deltaTime), goodSprite.color.g + (fadeInSpeed * Time.deltaTime));
-            badSprite.color = new Color(badSprite.color.r + (fadeInSpeed * Time.deltaTime), badSprite.color.b + (fadeInSpeed * Time.deltaTime), badSprite.color.g + (fadeInSpeed * Time.deltaTime));
+            goodSprite.color = new Color(goodSprite.color.r + (fadeInSpeed * Time.deltaTime), goodSprite.color.g + (fadeInSpeed * Time.deltaTime), goodSprite.color.b + (fadeInSpeed * Time.deltaTime));
+            badSprite.color = new Color(badSprite.color.r + (fadeInSpeed * Time.deltaTime), badSprite.color.g + (fadeInSpeed * Time.deltaTime), badSprite.color.b + (fadeInSpeed * Time.deltaTime));
             yield return new WaitForEndOfFrame();
         }
 
@@ -78,10 +76,10 @@ public class DemoTerminator : MonoBehaviour
         // The overlay fades at fadeOutSpeed, but the sprites darken at fadeInSpeed alongside it.
         while (spriteRenderer.color.r > 0)
         {
-            spriteRenderer.color = new Color(spriteRenderer.color.r - (fadeOutSpeed * Time.deltaTime), spriteRenderer.color.b - (fadeOutSpeed * Time.deltaTime), spriteRenderer.color.g - (fadeOutSpeed * Time.deltaTime));
+            spriteRenderer.color = new Color(spriteRenderer.color.r - (fadeOutSpeed * Time.deltaTime), spriteRenderer.color.g - (fadeOutSpeed * Time.deltaTime), spriteRenderer.color.b - (fadeOutSpeed * Time.deltaTime));
             
-            goodSprite.color = new Color(goodSprite.color.r - (fadeInSpeed * Time.deltaTime), goodSprite.color.b - (fadeInSpeed * Time.deltaTime), goodSprite.color.g - (fadeInSpeed * Time.deltaTime));
-            badSprite.color = new Color(badSprite.color.r - (fadeInSpeed * Time.deltaTime), badSprite.color.b - (fadeInSpeed * Time.deltaTime), badSprite.color.g - (fadeInSpeed * Time.deltaTime));
+            goodSprite.color = new Color(goodSprite.color.r - (fadeInSpeed * Time.deltaTime), goodSprite.color.g - (fadeInSpeed * Time.deltaTime), goodSprite.color.b - (fadeInSpeed * Time.deltaTime));
+            badSprite.color = new Color(badSprite.color.r - (fadeInSpeed * Time.deltaTime), badSprite.color.g - (fadeInSpeed * Time.deltaTime), badSprite.color.b - (fadeInSpeed * Time.deltaTime));
             yield return new WaitForEndOfFrame();
         }
 
